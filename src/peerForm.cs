@@ -87,7 +87,8 @@ namespace Sharp2p.HybridExample
 
         private void buttonBehaviour_Click(object sender, EventArgs e)
         {
-
+            this.peer.ChangeBehaviour();
+            this.AddLog("behaviour: " + this.peer.PeerBehaviour);
         }
     }
 }

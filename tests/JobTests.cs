@@ -6,6 +6,7 @@ namespace Sharp2p.HybridExample.Tests
     using System.Reflection;
     using System.Threading;
     using System.Windows.Forms;
+    using Sharp2p.Core;
     using Sharp2p.Hybrid;
     using Xunit;
 
@@ -65,6 +66,41 @@ namespace Sharp2p.HybridExample.Tests
             Thread.Sleep(500);
             Application.DoEvents();
             Assert.Equal(log, second.Controls["textBoxLog"].Text);
+        }
+
+        [Fact]
+        public void ChangeBehaviourSwitchesToLeafOfTheAcceptingPeerAndBack()
+        {
+            new Server("localhost", 20000);
+            peerForm first = Open(20002), second = Open(20004);
+            Wait(() => Count(second, "outbound") == 1);
+            Click(first, "buttonBehaviour");
+            Assert.Equal(1, Count(first, "behaviour: SuperNode"));
+            Click(second, "buttonBehaviour");
+            Assert.Equal(1, Count(second, "behaviour: LeafNode"));
+            Assert.Equal(Peer(first).guid, ((LeafNode)Peer(second).PeerBehaviour).SuperNodeGuid);
+            Click(second, "buttonBehaviour");
+            Assert.Empty(((SuperNode)Peer(second).PeerBehaviour).LeafNodesGuid);
+        }
+
+        [Fact]
+        public void LeafRedirectsNewPeerToItsSuperNode()
+        {
+            new Server("localhost", 20010);
+            peerForm first = Open(20012), leaf = Open(20014);
+            Wait(() => Count(leaf, "outbound") == 1);
+            Click(leaf, "buttonBehaviour");
+            peerForm third = Open(20016);
+            Wait(() => Count(third, "Impossibile connettersi a localhost:20014") == 1);
+            Wait(() => Count(third, "outbound localhost:20012 established") == 1 && Count(first, "inbound") == 2);
+            Assert.Contains(Peer(third).guid, ((SuperNode)Peer(first).PeerBehaviour).LeafNodesGuid);
+        }
+
+        private static peerForm Open(int port1)
+        {
+            peerForm form = new peerForm(port1, port1 + 1);
+            form.Show();
+            return form;
         }
 
         private static peerForm Create()

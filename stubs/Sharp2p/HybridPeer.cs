@@ -49,6 +49,7 @@ namespace Sharp2p.Hybrid
         protected ConnectionManager manager;
         private string host;
         private int port1, port2;
+        private Guid acceptedBy;
 
         public HybridPeer(string host, int port1, int port2)
         {
@@ -91,6 +92,19 @@ namespace Sharp2p.Hybrid
             }
         }
 
+        /// <summary>A LeafNode becomes a SuperNode; a SuperNode becomes the LeafNode of a peer that accepted its connection, if any.</summary>
+        public void ChangeBehaviour()
+        {
+            if (this.PeerBehaviour is LeafNode)
+            {
+                this.PeerBehaviour = new SuperNode();
+            }
+            else if (this.acceptedBy != Guid.Empty)
+            {
+                this.PeerBehaviour = new LeafNode { SuperNodeGuid = this.acceptedBy };
+            }
+        }
+
         public virtual void OnConnectError(Connection connection, P2PMessage message)
         {
             connection.Close();
@@ -123,6 +137,7 @@ namespace Sharp2p.Hybrid
                     this.OnConnect(connection, message);
                     break;
                 case ConnectOK _:
+                    this.acceptedBy = message.guid;
                     this.ConnectOk?.Invoke(connection, message);
                     break;
                 case ConnectionRefused _:
