@@ -132,7 +132,7 @@ namespace Sharp2p.Hybrid
         {
             switch (message)
             {
-                case ConnectRequest request:
+                case ConnectRequest _:
                     this.Connect?.Invoke(connection, message);
                     this.OnConnect(connection, message);
                     break;
