@@ -18,7 +18,7 @@ namespace Sharp2p.HybridExample
             this.textBoxLog = new System.Windows.Forms.TextBox();
             this.buttonBootstrap = new System.Windows.Forms.Button();
             this.buttonBehaviour = new System.Windows.Forms.Button();
-            this.button1 = new System.Windows.Forms.Button();
+            this.buttonConnect = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
             // textBoxLog
@@ -49,22 +49,22 @@ namespace Sharp2p.HybridExample
             this.buttonBehaviour.UseVisualStyleBackColor = true;
             this.buttonBehaviour.Click += new System.EventHandler(this.buttonBehaviour_Click);
             // 
-            // button1
+            // buttonConnect
             // 
-            this.button1.Location = new System.Drawing.Point(13, 43);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(165, 23);
-            this.button1.TabIndex = 3;
-            this.button1.Text = "connect to bootstrap peer";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.buttonConnect.Location = new System.Drawing.Point(13, 43);
+            this.buttonConnect.Name = "buttonConnect";
+            this.buttonConnect.Size = new System.Drawing.Size(165, 23);
+            this.buttonConnect.TabIndex = 3;
+            this.buttonConnect.Text = "connect to bootstrap peer";
+            this.buttonConnect.UseVisualStyleBackColor = true;
+            this.buttonConnect.Click += new System.EventHandler(this.buttonConnect_Click);
             // 
             // peerForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(454, 286);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.buttonConnect);
             this.Controls.Add(this.buttonBehaviour);
             this.Controls.Add(this.buttonBootstrap);
             this.Controls.Add(this.textBoxLog);
@@ -77,6 +77,6 @@ namespace Sharp2p.HybridExample
         private System.Windows.Forms.TextBox textBoxLog;
         private System.Windows.Forms.Button buttonBootstrap;
         private System.Windows.Forms.Button buttonBehaviour;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button buttonConnect;
     }
 }

@@ -66,7 +66,7 @@ namespace Sharp2p.HybridExample
             this.peer.ConnectToBootstrapServer("localhost", 10000);
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonConnect_Click(object sender, EventArgs e)
         {
             try
             {

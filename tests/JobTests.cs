@@ -50,7 +50,7 @@ namespace Sharp2p.HybridExample.Tests
             Click(first, "buttonBootstrap");
             Click(second, "buttonBootstrap");
             int inbound = Application.OpenForms.OfType<peerForm>().Sum(f => Count(f, "inbound"));
-            Click(second, "button1");
+            Click(second, "buttonConnect");
             Wait(() => Count(second, "outbound") == 2);
             Wait(() => Application.OpenForms.OfType<peerForm>().Sum(f => Count(f, "inbound")) == inbound + 1);
         }
@@ -62,7 +62,7 @@ namespace Sharp2p.HybridExample.Tests
             peerForm second = Create();
             Wait(() => Count(second, "outbound") == 1);
             string log = second.Controls["textBoxLog"].Text;
-            Click(second, "button1");
+            Click(second, "buttonConnect");
             Thread.Sleep(500);
             Application.DoEvents();
             Assert.Equal(log, second.Controls["textBoxLog"].Text);
