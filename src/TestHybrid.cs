@@ -37,16 +37,14 @@ namespace Sharp2p.HybridExample
             {
                 LeafNode ln = this.PeerBehaviour as LeafNode;
                 ControlConnection con = this.manager.GetControlConnectionsByRemoteGuid(ln.SuperNodeGuid);
-                ConnectionRefused connError = new ConnectionRefused(guid, con.RemoteIP, con.RemotePort);
-                connection.SendMessage(connError);
+                connection.SendMessage(new ConnectionRefused(this.guid, con.RemoteIP, con.RemotePort));
                 connection.Close();
             }
             else
             {
                 // Any non-leaf behaviour is treated as a SuperNode: it accepts and records the
                 // newcomer as one of its leaves.
-                Sharp2p.Core.ControlMessage.ConnectOK message2 = new Sharp2p.Core.ControlMessage.ConnectOK(this.guid);
-                connection.SendMessage(message2);
+                connection.SendMessage(new Sharp2p.Core.ControlMessage.ConnectOK(this.guid));
                 SuperNode sn = this.PeerBehaviour as SuperNode;
                 sn.LeafNodesGuid.Add(connection.remotePeerGuid);
             }
